@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class MenuSelectionController : MonoBehaviour {
+    enum MenuItem {
+        Start, Credits, Exit
+    }
+
+    private int totalMenuItens = 0;
+    public int CurrentIndex = 0;
+
+    IDictionary<MenuItem, bool> menus;
+
+	// Use this for initialization
+	void Start () {
+        menus = new Dictionary<MenuItem, bool>();
+        menus.Add(MenuItem.Start, false);
+        menus.Add(MenuItem.Credits, false);
+        menus.Add(MenuItem.Exit, false);
+        menus[menus.Keys.ElementAt(InitialMenuIndex)] = true;
+        totalMenuItens = menus.Keys.Count - 1;
+    }
+
+    public int InitialMenuIndex = 0;
+	
+	// Update is called once per frame
+	void Update () {
+        MenuItemChange();
+	}
+
+    private void MenuItemChange() {
+        if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.Space)) {
+            var activeItem = menus.Where(_ => _.Value).FirstOrDefault();
+            switch (activeItem.Key) {
+                case MenuItem.Start:
+                    SceneManager.LoadScene("Game");
+                    break;
+                case MenuItem.Credits:
+                    break;
+                case MenuItem.Exit:
+                    Application.Quit();
+                    break;
+
+            }
+        }
+        if (Input.GetKeyDown(KeyCode.DownArrow)) {
+            var activeItemList = menus.Keys.Select(_ => _).ToList();
+            activeItemList.ForEach(i => menus[i] = false);
+            if (CurrentIndex + 1 > totalMenuItens) {
+                CurrentIndex = 0;
+                menus[menus.Keys.ElementAt(0)] = true;
+            } else {
+                CurrentIndex++;
+                menus[menus.Keys.ElementAt(CurrentIndex)] = true;
+            }                
+        }
+        if (Input.GetKeyDown(KeyCode.UpArrow)) {
+            var activeItemList = menus.Keys.Select(_ => _).ToList();
+            activeItemList.ForEach(i => menus[i] = false);
+            if (CurrentIndex - 1 < 0) {
+                CurrentIndex = totalMenuItens;
+                menus[menus.Keys.ElementAt(totalMenuItens)] = true;
+            } else {
+                CurrentIndex--;
+                menus[menus.Keys.ElementAt(CurrentIndex)] = true;
+            }
+        }
+
+        for (int i = 0; i <= totalMenuItens; ++i) {
+            var selector = GameObject.Find($"Arrow{i+1}").GetComponent<Image>();
+            if (i == CurrentIndex)
+                selector.color = Color.white;
+            else
+                selector.color = Color.black;
+        }
+    }
+}
