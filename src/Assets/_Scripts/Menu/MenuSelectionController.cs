@@ -39,6 +39,7 @@ public class MenuSelectionController : MonoBehaviour {
                     SceneManager.LoadScene("Game");
                     break;
                 case MenuItem.Credits:
+                    SceneManager.LoadScene("Credits");
                     break;
                 case MenuItem.Exit:
                     Application.Quit();
