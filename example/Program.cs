@@ -14,7 +14,7 @@ while (!Engine.Quit && (line = Console.ReadLine()) != null) {
     if (words.Length == 1 && int.TryParse(words[0], out var frames)) {
         for (int i = 0; i < frames && !Engine.Quit; i++) Engine.Frame();
     } else {
-        var unknown = words.FirstOrDefault(w => !Enum.TryParse<KeyCode>(w, out _));
+        var unknown = words.FirstOrDefault(w => !Enum.GetNames<KeyCode>().Contains(w));
         if (unknown != null) {
             Console.Error.WriteLine($"unknown key: {unknown}");
             continue;
