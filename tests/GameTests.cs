@@ -167,20 +167,20 @@ public class GameTests {
     }
 
     [Fact]
-    public void ASkillTakesItsDamageOnceATickThenLeaves() {
+    public void ASkillTakesItsDamageOnceATickWithSeveralEnemiesInItThenLeaves() {
         Engine.Load("Game");
         var spawn = Find<SpawnEnemyController>();
         spawn.enabled = false;
-        var enemy = MonoBehaviour.Instantiate(spawn.GroundEnemy, GameObject.Find("TriggerMark1").transform.position, default).GetComponent<EnemyController>();
-        enemy.Hp = 10;
+        var enemies = Enumerable.Range(0, 2).Select(i => MonoBehaviour.Instantiate(spawn.GroundEnemy, GameObject.Find("TriggerMark1").transform.position, default).GetComponent<EnemyController>()).ToList();
+        enemies.ForEach(e => e.Hp = 10);
         Engine.Frame(KeyCode.Z);
         Engine.Frame(KeyCode.Z);
         Engine.Frame();
-        Assert.Equal(8, enemy.Hp);
+        Assert.Equal(18, enemies.Sum(e => e.Hp));
         Frames(45);
-        Assert.Equal(8, enemy.Hp);
+        Assert.Equal(18, enemies.Sum(e => e.Hp));
         Frames(10);
-        Assert.Equal(6, enemy.Hp);
+        Assert.Equal(16, enemies.Sum(e => e.Hp));
         Frames(80);
         Assert.Single(Skills());
         Frames(20);

@@ -34,6 +34,7 @@ namespace UnityEngine {
             foreach (var script in scripts) {
                 if (script.enabled && started.Add(script)) Send(script, "Start");
             }
+            Time.fixedTime += Time.deltaTime;
             foreach (var body in objects.SelectMany(o => o.components.OfType<Rigidbody2D>())) {
                 body.transform.position.x += body.velocity.x * Time.deltaTime;
                 body.transform.position.y += body.velocity.y * Time.deltaTime;

@@ -28,6 +28,8 @@ namespace UnityEngine {
     public static class Time {
         // A fixed step: every frame is a fiftieth of a second.
         public static readonly float deltaTime = .02f;
+        // The time of the current physics step, which the engine moves on once a frame.
+        public static float fixedTime { get; internal set; }
     }
 
     public static class Random {

@@ -7,6 +7,7 @@ namespace Assets._Scripts {
         public float DamageTickSpeed = 1f;
 
         private float _damageTickSpeed;
+        private float _lastTickTime;
 
         public bool CanAaplyDamage;
 
@@ -35,7 +36,8 @@ namespace Assets._Scripts {
                     }
                 }
 
-                if (!CanAaplyDamage) {
+                if (!CanAaplyDamage && _lastTickTime != Time.fixedTime) {
+                    _lastTickTime = Time.fixedTime;
                     DamageTickSpeed -= Time.deltaTime;
                 }
 
