@@ -9,7 +9,7 @@ public class MenuSelectionController : MonoBehaviour {
         Start, Credits, Exit
     }
 
-    private int totalMenuItens = 0;
+    private int lastMenuIndex = 0;
     public int CurrentIndex = 0;
 
     IDictionary<MenuItem, bool> menus;
@@ -21,7 +21,7 @@ public class MenuSelectionController : MonoBehaviour {
         menus.Add(MenuItem.Credits, false);
         menus.Add(MenuItem.Exit, false);
         menus[menus.Keys.ElementAt(InitialMenuIndex)] = true;
-        totalMenuItens = menus.Keys.Count - 1;
+        lastMenuIndex = menus.Keys.Count - 1;
     }
 
     public int InitialMenuIndex = 0;
@@ -48,9 +48,9 @@ public class MenuSelectionController : MonoBehaviour {
             }
         }
         if (Input.GetKeyDown(KeyCode.DownArrow)) {
-            var activeItemList = menus.Keys.Select(_ => _).ToList();
-            activeItemList.ForEach(i => menus[i] = false);
-            if (CurrentIndex + 1 > totalMenuItens) {
+            var menuItemList = menus.Keys.Select(_ => _).ToList();
+            menuItemList.ForEach(i => menus[i] = false);
+            if (CurrentIndex + 1 > lastMenuIndex) {
                 CurrentIndex = 0;
                 menus[menus.Keys.ElementAt(0)] = true;
             } else {
@@ -59,18 +59,18 @@ public class MenuSelectionController : MonoBehaviour {
             }                
         }
         if (Input.GetKeyDown(KeyCode.UpArrow)) {
-            var activeItemList = menus.Keys.Select(_ => _).ToList();
-            activeItemList.ForEach(i => menus[i] = false);
+            var menuItemList = menus.Keys.Select(_ => _).ToList();
+            menuItemList.ForEach(i => menus[i] = false);
             if (CurrentIndex - 1 < 0) {
-                CurrentIndex = totalMenuItens;
-                menus[menus.Keys.ElementAt(totalMenuItens)] = true;
+                CurrentIndex = lastMenuIndex;
+                menus[menus.Keys.ElementAt(lastMenuIndex)] = true;
             } else {
                 CurrentIndex--;
                 menus[menus.Keys.ElementAt(CurrentIndex)] = true;
             }
         }
 
-        for (int i = 0; i <= totalMenuItens; ++i) {
+        for (int i = 0; i <= lastMenuIndex; ++i) {
             var selector = GameObject.Find($"Arrow{i+1}").GetComponent<Image>();
             if (i == CurrentIndex)
                 selector.color = Color.white;
