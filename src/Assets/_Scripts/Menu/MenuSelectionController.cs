@@ -48,7 +48,7 @@ public class MenuSelectionController : MonoBehaviour {
             }
         }
         if (Input.GetKeyDown(KeyCode.DownArrow)) {
-            var menuItemList = menus.Keys.Select(_ => _).ToList();
+            var menuItemList = menus.Keys.ToList();
             menuItemList.ForEach(i => menus[i] = false);
             if (CurrentIndex + 1 > lastMenuIndex) {
                 CurrentIndex = 0;
@@ -59,7 +59,7 @@ public class MenuSelectionController : MonoBehaviour {
             }                
         }
         if (Input.GetKeyDown(KeyCode.UpArrow)) {
-            var menuItemList = menus.Keys.Select(_ => _).ToList();
+            var menuItemList = menus.Keys.ToList();
             menuItemList.ForEach(i => menus[i] = false);
             if (CurrentIndex - 1 < 0) {
                 CurrentIndex = lastMenuIndex;

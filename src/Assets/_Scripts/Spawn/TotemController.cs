@@ -12,7 +12,7 @@ namespace Assets._Scripts {
         void Update() {
             if (Hp <= 0) {
                 var textComponent = GameObject.Find("Waves").GetComponent<Text>();
-                textComponent.text = $"Game Over!";
+                textComponent.text = "Game Over!";
                 var spawn = GameObject.Find("SpawnController").GetComponent<SpawnEnemyController>();
                 spawn.enabled = false;
                 _gameOver -= Time.deltaTime;
